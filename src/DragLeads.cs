@@ -82,11 +82,11 @@ public class DragLeads : MonoBehaviour {
     void onComplete()
     {
         this.gameObject.GetComponent<AudioSource>().enabled = false;
-        // Exact float compare: it only passes once the other lead's tween has set exactly its end
-        // value, so whichever lead lands second loads the next scene.
+        // The other lead only reaches its end height once its own tween is done, so whichever lead
+        // lands second loads the next scene.
         if (Id == 0)
         {
-            if (Lead.transform.position.y == 7.23f)
+            if (Mathf.Approximately(Lead.transform.position.y, 7.23f))
             {
                 
                 Application.LoadLevel(Application.loadedLevel + 1);
@@ -96,7 +96,7 @@ public class DragLeads : MonoBehaviour {
         }
         else
         {
-            if (Lead.transform.position.y == 7.36f)
+            if (Mathf.Approximately(Lead.transform.position.y, 7.36f))
             {
                 Application.LoadLevel(Application.loadedLevel + 1);
             }

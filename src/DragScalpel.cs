@@ -151,10 +151,9 @@ public class DragScalpel : MonoBehaviour {
 
 		iTween.MoveTo (gameObject, iTween.Hash ("x",-8,"time",0.5f,"easetype",iTween.EaseType.linear));
 
-		// The retractor children first close by 0.8 over 0.6 seconds. OpenSkin is invoked at that
-		// same 0.6 to open them by 0.7 and 0.72.
+		// The retractor children first close by 0.8 over 0.6 seconds. The second one's tween then
+		// calls OpenSkin to open them by 0.7 and 0.72.
 		iTween.MoveTo (Retracters.transform.GetChild (0).gameObject, iTween.Hash ("x", Retracters.transform.GetChild (0).gameObject.transform.position.x + 0.8f, "time", 0.6f, "easetype", iTween.EaseType.linear));
-		iTween.MoveTo (Retracters.transform.GetChild (1).gameObject, iTween.Hash ("x", Retracters.transform.GetChild (1).gameObject.transform.position.x - 0.8f, "time", 0.6f, "easetype", iTween.EaseType.linear));
-		Invoke ("OpenSkin", 0.6f);
+		iTween.MoveTo (Retracters.transform.GetChild (1).gameObject, iTween.Hash ("x", Retracters.transform.GetChild (1).gameObject.transform.position.x - 0.8f, "time", 0.6f, "easetype", iTween.EaseType.linear, "oncompletetarget", gameObject, "oncomplete", "OpenSkin"));
 	}
 }

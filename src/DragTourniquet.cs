@@ -10,8 +10,8 @@ public class DragTourniquet : MonoBehaviour {
 	public GameObject Needle;
 	bool isFading;
 	/// <summary>
-	/// There is no done flag here, so this still runs after contact until Update destroys the
-	/// object.
+	/// Contact switches the collider off, so the hidden tourniquet takes no later press while the
+	/// veins fade in.
 	/// </summary>
 	void OnMouseDown() {
 		screenPoint = Camera.main.WorldToScreenPoint (gameObject.transform.position);
@@ -36,6 +36,7 @@ public class DragTourniquet : MonoBehaviour {
 			Pointer.SetActive (false);
 			// Hides the dragged mesh instead of destroying it, so Update keeps running the fade.
 			gameObject.GetComponent<MeshRenderer> ().enabled = false;
+			gameObject.GetComponent<BoxCollider> ().enabled = false;
 			Tourniquet.SetActive (true);
 			isFading = true;
 		}

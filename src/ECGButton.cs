@@ -22,11 +22,12 @@ public class ECGButton : MonoBehaviour {
         screenPoint = Camera.main.WorldToScreenPoint(this.gameObject.transform.position);
         offset = this.gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0F));
         this.gameObject.GetComponent<MeshRenderer>().enabled = false;
+        this.gameObject.GetComponent<BoxCollider>().enabled = false;
         // Child indexes 0 and 2 of ECGMachine must match the scene layout; child 0 is hidden again
         // in onComplete.
         ECGMachine.transform.GetChild(2).gameObject.SetActive(true);
         ECGMachine.transform.GetChild(0).gameObject.SetActive(true);
-        // Without a guard, each tap queues another onComplete.
+        // The collider is off now, so only this tap queues onComplete.
         Invoke("onComplete", 5.0f);
     }
 

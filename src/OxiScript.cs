@@ -49,9 +49,10 @@ public class OxiScript : MonoBehaviour
     public void OnMask()
     {
         this.gameObject.GetComponent<MeshRenderer>().enabled = false;
+        this.gameObject.GetComponent<BoxCollider>().enabled = false;
         OxiScreen.transform.GetChild(2).gameObject.SetActive(true);
         OxiScreen.transform.GetChild(0).gameObject.SetActive(true);
-        // Without a guard, each tap hides the renderer again and queues another AfterMask.
+        // The collider is off now, so no later tap queues another AfterMask.
         Invoke("AfterMask", 3.0F); 
     }
 

@@ -215,6 +215,8 @@ namespace UnityEngine
 	{
 		public const float Rad2Deg = (float)(180 / Math.PI);
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
+		// Equal within a millionth of the larger size, so float steps of the same value count as equal.
+		public static bool Approximately(float a, float b) { return Math.Abs(a - b) <= 1e-6f * Math.Max(1, Math.Max(Math.Abs(a), Math.Abs(b))); }
 	}
 
 	public static class Random

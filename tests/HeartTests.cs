@@ -66,7 +66,10 @@ public class HeartTests : SceneTest
 		second.Id = 1;
 		first.Lead = second.gameObject;
 		second.Lead = first.gameObject;
+		// Under a container at y -1 the world height the tween sets reads back a float step off its end value.
+		var leads = Obj("Leads", 0, -1);
 		foreach (var lead in new[] { first, second }) {
+			lead.transform.SetParent(leads.transform);
 			lead.gameObject.AddComponent<tk2dSprite>();
 			Kids(lead.gameObject, 1);
 		}
