@@ -17,13 +17,13 @@ public class LastScene : MonoBehaviour
 
     public void MoreFun()
     {
-        Application.OpenURL(RALNELOR.Instance.ShowMoreFun());
+        Application.OpenURL(DMAD.Instance.ShowMoreFun());
     }
 
     public void RateUs()
     {
         Debug.Log("RateUs");
-        Application.OpenURL(RALNELOR.Instance.ShowRateUs());
+        Application.OpenURL(DMAD.Instance.ShowRateUs());
     }
 
     public void onYesClick()

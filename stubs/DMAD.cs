@@ -1,5 +1,5 @@
-// Stand-in for the ad and cross-promotion service (the scripts call it DMAD and RALNELOR): it gives the
-// addresses of this game's store page and of the studio's page. Nothing is paid for or unlocked here.
+// Stand-in for the ad and cross-promotion service: it gives the addresses of this game's store page and of
+// the studio's page. Nothing is paid for or unlocked here.
 public class DMAD
 {
 	const string StorePage = "https://store.example.com/apps/this-game";
