@@ -61,7 +61,7 @@ public class DragBloodTube : MonoBehaviour {
 		gameObject.transform.GetChild (1).gameObject.SetActive (false);
 		// The needle button stays disabled until the tube is full.
 		Needle.GetComponent<tk2dButton> ().enabled = true;
-		// Moves the pointer to the needle's target, 1.1 above the docked needle position.
+		// Moves the pointer onto the docked needle, whose button is the next tap.
 		Pointer.transform.position = new Vector3 (1.29f, -1.92f, 0);
 		Pointer.SetActive (true);
 		iTween.MoveTo (gameObject,iTween.Hash("x",8,"time",1.5f,"easetype",iTween.EaseType.linear));

@@ -29,7 +29,7 @@ public class DragMarker : MonoBehaviour {
 
 			IsDrag = false;
 
-			screenPoint = Camera.main.WorldToScreenPoint((gameObject.transform.position));
+			screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 			offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3 (Input.mousePosition.x, Input.mousePosition.y, 0));
 			
 			gameObject.GetComponent<ScaleTo>().enabled = false;

@@ -38,7 +38,7 @@ public class DragScalpel : MonoBehaviour {
 		if (!isCollide) {
 			IsDrag = false;
 
-			screenPoint = Camera.main.WorldToScreenPoint((gameObject.transform.position));
+			screenPoint = Camera.main.WorldToScreenPoint(gameObject.transform.position);
 			offset = gameObject.transform.position - Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0));
 			
 			gameObject.GetComponent<ScaleTo>().enabled = false;
